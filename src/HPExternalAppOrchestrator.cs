@@ -109,7 +109,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                         foreach (var extAppTask in _collectionTask ?? Enumerable.Empty<KeyValuePair<string, ExtAppProviderTask>>())
                         {
 
-                            // A failure in one task is swallowed so the remaining tasks are still
+                            // A failure in one task is logged so the remaining tasks are still
                             // handled; the flag keeps whatever value it had when the call threw.
                             try
                             {
@@ -140,8 +140,9 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                                     extAppTask.Value.ProviderStarted = false;
                                 }
                             }
-                            catch (Exception )
+                            catch (Exception e)
                             {
+                                LOG.Error($"Error during Notified(). Error Message:{e.Message}");
                             }
 
                         }
@@ -151,10 +152,13 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                     }
 
                 }
-                catch (Exception )
+                catch (Exception e)
                 {
-                    // An error before the loop, such as in the entitlement lookup, is swallowed,
-                    // and the tasks are left as they were.
+                    // An error before the loop, such as in the entitlement lookup, is logged, and
+                    // the running tasks are stopped as if not allowed.
+                    LOG.Error($"Error during Notified(). Error Message:{e.Message}");
+                    Stop();
+                    _bIsAllowed = false;
                     return;
                 }
             }            
@@ -194,8 +198,9 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                             }
                             
                         }
-                        catch (Exception )
+                        catch (Exception e)
                         {
+                            LOG.Error($"Error during Stop(). Error Message:{e.Message}");
                         }
 
                     }

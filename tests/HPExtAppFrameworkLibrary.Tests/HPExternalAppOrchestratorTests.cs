@@ -97,6 +97,16 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary.Tests
                 orchestrator.Stop();
                 Assert.Equal(2, Count("DiagnosticsTestsTask IS Stopped"));
                 Assert.Equal(2, Count("StartTask(): Timer Started!"));
+
+                // Broken settings: the errors are logged, and a failed lookup stops the running task.
+                TestSettings.WriteConfig(Config(true));
+                publisher.Notify();
+                TestSettings.WriteConfig(Config(true).Replace("[ \"Diagnostics\" ]", "null"));
+                publisher.Notify();
+                Assert.Equal(3, Count("DiagnosticsTestsTask IS Stopped"));
+                TestSettings.WriteConfig(Config(true).Replace("\"testRunTimer\": 15", "\"testRunTimer\": -5"));
+                publisher.Notify();
+                Assert.Equal(2, TestSettings.LogMessages().Count(m => m.StartsWith("Error during Notified()")));
             }
             finally
             {
