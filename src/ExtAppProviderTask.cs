@@ -6,6 +6,6 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
     internal class ExtAppProviderTask
     {
         public bool ProviderStarted { get; set; }
-        public IExtAppTask ExtAppTaskChangeEvent { get; set; }
+        public IExtAppTask ExtAppTask { get; set; }
     }
 }

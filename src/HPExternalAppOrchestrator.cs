@@ -58,7 +58,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                     // A later task with the same lower-cased name replaces an earlier one, and a
                     // null name becomes the empty key.
                     _collectionTask[strName] = 
-                    new ExtAppProviderTask() { ExtAppTaskChangeEvent = extAppTask };
+                    new ExtAppProviderTask() { ExtAppTask = extAppTask };
                 }
             }
             return true;
@@ -69,13 +69,13 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
             {
                 try
                 {
-                    bool bIsOnline = false;
+                    bool bIsEnabled = false;
                     // A missing settings node reads as disabled, which keeps every task from
                     // starting.
                     ConfigExtAppProvider configExtAppProvider = _extAppConfigloader.GetExtAppMainConfig("v1");
                     if (configExtAppProvider.Enable == true)
                     {
-                        bIsOnline = true;
+                        bIsEnabled = true;
                         LOG.Info("HPExternalAppOrchestrator IS enabled for run");
                     }
                     else
@@ -83,18 +83,18 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
 
                     // Null entitlements become an empty list, which can match nothing, so tasks
                     // are not allowed.
-                    List<string> enTitleInUser = new JwtTokenInformationHelper().GetEntitlements() ?? new List<string>();
-                    List<string> entTitleInConfig =  configExtAppProvider.Entitlements;
-                    List<string> readyForModTitleForUser = enTitleInUser.SortItems(StringValueCaseTypeEnum.Lower, false).ToList();
-                    List<string> readyForModTitlesForProvider = entTitleInConfig.SortItems(StringValueCaseTypeEnum.Lower, false).ToList();
+                    List<string> userEntitlements = new JwtTokenInformationHelper().GetEntitlements() ?? new List<string>();
+                    List<string> configEntitlements = configExtAppProvider.Entitlements;
+                    List<string> sortedUserEntitlements = userEntitlements.SortItems(StringValueCaseTypeEnum.Lower, false).ToList();
+                    List<string> sortedConfigEntitlements = configEntitlements.SortItems(StringValueCaseTypeEnum.Lower, false).ToList();
 
                     // The configured names are lower-cased explicitly before the intersection; one
                     // shared name is enough.
-                    var items = readyForModTitleForUser.Intersect(readyForModTitlesForProvider.Select(x => x.ToLower()));
+                    var items = sortedUserEntitlements.Intersect(sortedConfigEntitlements.Select(x => x.ToLower()));
                     // Both the master enable flag and at least one shared entitlement are needed.
                     // Example: user entitlements x and y, configured y, and Enable true allow the
                     // tasks.
-                    if (items.Count() > 0 && bIsOnline == true)
+                    if (items.Count() > 0 && bIsEnabled == true)
                     {
                         _bIsAllowed = true;
                         LOG.Info("HPExternalAppOrchestrator IS available for present entitlement");
@@ -113,7 +113,6 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                             // handled; the flag keeps whatever value it had when the call threw.
                             try
                             {
-                                string strName = extAppTask.Key?.ToLower() ?? string.Empty;
                                 if (_bIsAllowed)
                                 {                                    
                                     // A running task is stopped and started again, so every
@@ -121,12 +120,12 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                                     // example, a changed TestRunTimer takes effect.
                                     if (extAppTask.Value.ProviderStarted == true)
                                     {
-                                        extAppTask.Value.ExtAppTaskChangeEvent.StopTask(_extAppConfigloader);
+                                        extAppTask.Value.ExtAppTask.StopTask(_extAppConfigloader);
                                         extAppTask.Value.ProviderStarted = false;
                                     }
                                     if (extAppTask.Value.ProviderStarted == false)
                                     {
-                                        bRet = extAppTask.Value.ExtAppTaskChangeEvent.StartTask(_extAppConfigloader);
+                                        bRet = extAppTask.Value.ExtAppTask.StartTask(_extAppConfigloader);
                                         // A false result, such as from a disabled task, leaves the
                                         // flag false, so later stops skip that task.
                                         extAppTask.Value.ProviderStarted = bRet;
@@ -136,7 +135,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
                                 else if (extAppTask.Value.ProviderStarted == true)
                                 {
                                     // When not allowed, only tasks that did start are stopped.
-                                    extAppTask.Value.ExtAppTaskChangeEvent.StopTask(_extAppConfigloader);
+                                    extAppTask.Value.ExtAppTask.StopTask(_extAppConfigloader);
                                     extAppTask.Value.ProviderStarted = false;
                                 }
                             }
@@ -188,10 +187,9 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
 
                         try
                         {
-                            string strName = extAppTask.Key?.ToLower() ?? string.Empty;                            
                             if (extAppTask.Value.ProviderStarted == true)
                             {
-                                extAppTask.Value.ExtAppTaskChangeEvent.StopTask(_extAppConfigloader);
+                                extAppTask.Value.ExtAppTask.StopTask(_extAppConfigloader);
                                 // Clearing the flag lets a later notification start the task
                                 // without calling StopTask first.
                                 extAppTask.Value.ProviderStarted = false;
