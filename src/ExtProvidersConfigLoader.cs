@@ -38,9 +38,9 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
 
         public ConfigExtAppProvider GetExtAppMainConfig(string version = "v1")
         {
-            String sNode = $"externalProviders." + version;
+            String sNode = "externalProviders." + version;
             // With the default version this reads the node "externalProviders.v1".
-            var ret = _taConfig.Value.ReadObject(sNode.ToString() ?? string.Empty)?.ConvertFromObject<ConfigExtAppProvider>(true);
+            var ret = _taConfig.Value.ReadObject(sNode)?.ConvertFromObject<ConfigExtAppProvider>(true);
             if (ret == null)
                 ret = new ConfigExtAppProvider();
             return ret;
@@ -48,10 +48,10 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
 
         public ConfigExtAppDiagTests GetExtAppDiagTestsConfig(string version = "v1")
         {
-            String sNode = $"externalProviders.TaExtAppDiagTestsSupport." + version;
+            String sNode = "externalProviders.TaExtAppDiagTestsSupport." + version;
             // With the default version this reads "externalProviders.TaExtAppDiagTestsSupport.v1";
             // a default object has Enable false and the default timer and limit.
-            var ret = _taConfig.Value.ReadObject(sNode.ToString() ?? string.Empty)?.ConvertFromObject<ConfigExtAppDiagTests>(true);
+            var ret = _taConfig.Value.ReadObject(sNode)?.ConvertFromObject<ConfigExtAppDiagTests>(true);
             if (ret == null)
                 ret = new ConfigExtAppDiagTests();
             return ret;
@@ -59,9 +59,9 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
 
         public ConfigExtAppStarliner GetExtAppStarlinerConfig(string version = "v1")
         {
-            String sNode = $"externalProviders.TaExtAppStarlinerSupport." + version;
+            String sNode = "externalProviders.TaExtAppStarlinerSupport." + version;
             // With the default version this reads "externalProviders.TaExtAppStarlinerSupport.v1".
-            var ret = _taConfig.Value.ReadObject(sNode.ToString() ?? string.Empty)?.ConvertFromObject<ConfigExtAppStarliner>(true);
+            var ret = _taConfig.Value.ReadObject(sNode)?.ConvertFromObject<ConfigExtAppStarliner>(true);
             if (ret == null)
                 ret = new ConfigExtAppStarliner();
             return ret;
