@@ -25,13 +25,13 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
         ConcurrentDictionary<string, PkgModel> AllTests;
         string CacheFilePath;
         ConfigExtAppDiagTests configExtAppDiagTest;
-        public DiagTestSchedular(ConfigExtAppDiagTests pConfigExtAppDiagTest, string _cacheFilePath)
+        public DiagTestSchedular(ConfigExtAppDiagTests pConfigExtAppDiagTest, string pCacheFilePath)
         {
             configExtAppDiagTest = pConfigExtAppDiagTest;
             // This is the settings object's own dictionary, not a copy.
             AllTests = configExtAppDiagTest.TestList;
             TestCountPerDay = configExtAppDiagTest.TestRunPerDay;
-            CacheFilePath = _cacheFilePath;
+            CacheFilePath = pCacheFilePath;
         }
 
         /// <summary>
@@ -44,14 +44,14 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
             try
             {
                 // When no test is available, an empty result is returned before the cache is read.
-                var availableTestsCount = AllTests.Where(x => x.Value.available)?.Count();
+                var availableTestsCount = AllTests.Where(x => x.Value.available).Count();
                 if (availableTestsCount < 1)
                 {
                     Log.Info("No Test Available");
                     return listOfTestToRun;
                 }
 
-                List<ExternalTestExecution> testeExecutedCache = ReadCachedData(); ;
+                List<ExternalTestExecution> testeExecutedCache = ReadCachedData();
                 // Only entries with today's local date count toward the limit; runs from earlier
                 // days do not.
                 int testCompletedToday = testeExecutedCache?.Where(data => data.ExecutionDate.Date == DateTime.Now.Date).Count() ?? 0;
