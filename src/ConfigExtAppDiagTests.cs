@@ -39,8 +39,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
 
         public override string ToString()
         {
-            string testStr = string.Empty;
-            testStr = "enable = " + Enable.ToString() + "; TestRunTimer = " + TestRunTimer.ToString() + "; TestRunPerDay = " + TestRunPerDay.ToString();
+            string testStr = "enable = " + Enable.ToString() + "; TestRunTimer = " + TestRunTimer.ToString() + "; TestRunPerDay = " + TestRunPerDay.ToString();
             object testStrLock = new object();
 
             // The items are visited in parallel, so the order of the appended lines is not fixed;

@@ -22,7 +22,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.HPExtAppFrameworkLibrary
             {
                 // Null, empty and whitespace keys are skipped, and keys that differ only by case
                 // collapse into one entry holding the last value seen.
-                if (!string.IsNullOrWhiteSpace((pair.Key ?? string.Empty).Trim()))
+                if (!string.IsNullOrWhiteSpace(pair.Key))
                 {
                     concurrentCol[pair.Key] = pair.Value;
                 }
